@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace PellaLia.IRepository
+{
+    public interface IRepository
+    {
+        Task SavedChangedAsync();
+    }
+}
