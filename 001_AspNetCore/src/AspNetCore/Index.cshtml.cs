@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Areas_Admin_Views_Motto_Index), @"mvc.1.0.view", @"/Areas/Admin/Views/Motto/Index.cshtml")]
 namespace AspNetCore
 {
     #line hidden

@@ -1,4 +1,5 @@
 #pragma warning disable 1998
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Areas_Admin_Views_Commitment_Index), @"mvc.1.0.view", @"/Areas/Admin/Views/Commitment/Index.cshtml")]
 namespace AspNetCore
 {
     #line hidden
@@ -30,7 +31,6 @@ using PellaLia.Models;
 #nullable disable
 #nullable restore
 #line (3,1)-(4,1) "/Areas/Admin/Views/_ViewImports.cshtml"
-using PellaLia.Models.service;
 
 #line default
 #line hidden

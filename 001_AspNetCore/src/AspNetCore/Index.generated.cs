@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Areas_Admin_Views_AboutUs_Index), @"mvc.1.0.view", @"/Areas/Admin/Views/AboutUs/Index.cshtml")]
 namespace AspNetCore
 {
     [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"081a7236dd63232f0176ad2c85b94ebf2ed55aa8", @"/Areas/Admin/Views/AboutUs/Index.cshtml")]

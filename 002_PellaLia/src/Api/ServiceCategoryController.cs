@@ -138,9 +138,8 @@ namespace PellaLia.Api
                 {
                     return Unauthorized();
                 }
-                var category = await _context.serviceCategories.FindAsync(Id);
-                // Childrens is filled only if the context already loaded it, so children may stay
-                // active when not loaded.
+                // The children are loaded with the category, so they are deactivated with it.
+                var category = await _context.serviceCategories.Include(x => x.Childrens).SingleOrDefaultAsync(x => x.Id == Id);
                 if(category.Childrens != null && category.Childrens.Any())
                 {
                     foreach(var item in category.Childrens)

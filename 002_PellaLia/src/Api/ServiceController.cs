@@ -91,7 +91,7 @@ namespace PellaLia.Api
                     await _context.Services.AddAsync(service);
                     await _context.SaveChangesAsync();
 
-                    DebugFacebook(webConfig?.ToString() + "/" + service.Alias + "/" + service.Id.ToString());
+                    DebugFacebook(webConfig?.BaseUrl + "/" + service.Alias + "/" + service.Id.ToString());
 
                     return Ok(new ApiResponse(true, null, service.Id));
                 }
@@ -179,7 +179,7 @@ namespace PellaLia.Api
 
                 await _context.SaveChangesAsync();
 
-                DebugFacebook(webConfig?.ToString() + "/" + updateService.Alias + "/" + updateService.Id.ToString());
+                DebugFacebook(webConfig?.BaseUrl + "/" + updateService.Alias + "/" + updateService.Id.ToString());
 
                 return Ok(new ApiResponse(true, null, null));
 
@@ -238,11 +238,11 @@ namespace PellaLia.Api
         {
             using (var client = new HttpClient())
             {
-                var response = await client.GetAsync("https://graph.facebook.com/oauth/access_token?client_id=YOUR_APP_ID&client_secret=YOUR_APP_SECRET&grant_type=client_credentials");
+                var response = await client.GetAsync(webConfig.GraphApiUrl + "/oauth/access_token?client_id=YOUR_APP_ID&client_secret=YOUR_APP_SECRET&grant_type=client_credentials");
 
                 var getToken = JsonConvert.DeserializeObject<GetTokenModel>(await response.Content.ReadAsStringAsync());
 
-                response = await client.PostAsync("https://graph.facebook.com?id=" + url + "&scrape=true&access_token=" + getToken.access_token, null);
+                response = await client.PostAsync(webConfig.GraphApiUrl + "?id=" + url + "&scrape=true&access_token=" + getToken.access_token, null);
 
             }
         }

@@ -9,5 +9,6 @@ namespace PellaLia.Configurations
         public string MapApiKey { get; set; }
         public string og_image { get; set; }
         public int page_size { get; set; }
+        public string GraphApiUrl { get; set; }
     }
 }
