@@ -28,10 +28,6 @@ namespace PellaLia.Tests
 
         private static string Message(JsonElement result) => result.GetProperty("message").GetString();
 
-        private static int Id(JsonElement result) => result.GetProperty("data").ValueKind == JsonValueKind.Number
-            ? result.GetProperty("data").GetInt32()
-            : result.GetProperty("data").GetProperty("id").GetInt32();
-
         private static ByteArrayContent Picture(string type)
         {
             var content = new ByteArrayContent(new byte[] { 1, 2, 3, 4 });

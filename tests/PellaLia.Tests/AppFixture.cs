@@ -74,6 +74,11 @@ namespace PellaLia.Tests
             return result;
         }
 
+        /// <summary>The new record's id: an ApiResponse's data, or data.id where data is the record.</summary>
+        public static int Id(JsonElement result) => result.GetProperty("data").ValueKind == JsonValueKind.Number
+            ? result.GetProperty("data").GetInt32()
+            : result.GetProperty("data").GetProperty("id").GetInt32();
+
         public static JsonElement Find(JsonElement list, int id) => list.EnumerateArray().Single(x => x.GetProperty("id").GetInt32() == id);
     }
 

@@ -25,9 +25,9 @@ namespace PellaLia.Tests
             var form = new MultipartFormDataContent { { new StringContent(title), "Title" }, { new StringContent("Hue"), "Location" } };
             if (categoryId != null) form.Add(new StringContent(categoryId.ToString()), "CategoryId");
             if (images != null) form.Add(new StringContent(images), "Images");
-            var result = await Json(await admin.PostAsync("/api/service", form));
+            var id = Id(await Json(await admin.PostAsync("/api/service", form)));
             await Task.Delay(500);
-            return result.GetProperty("data").GetInt32();
+            return id;
         }
 
         [Theory]
@@ -104,9 +104,9 @@ namespace PellaLia.Tests
         public async Task ServicePageShowsServiceAndRelatedServices()
         {
             var admin = await _app.SignIn();
-            var parent = (await Ok(admin, "/api/servicecategory", new { name = "Homes" })).GetProperty("data").GetProperty("id").GetInt32();
-            var villas = (await Ok(admin, "/api/servicecategory", new { name = "Villas", parentId = parent })).GetProperty("data").GetProperty("id").GetInt32();
-            var flats = (await Ok(admin, "/api/servicecategory", new { name = "Flats", parentId = parent })).GetProperty("data").GetProperty("id").GetInt32();
+            var parent = Id(await Ok(admin, "/api/servicecategory", new { name = "Homes" }));
+            var villas = Id(await Ok(admin, "/api/servicecategory", new { name = "Villas", parentId = parent }));
+            var flats = Id(await Ok(admin, "/api/servicecategory", new { name = "Flats", parentId = parent }));
             var villa = await AddService(admin, "Villa by the sea", villas, "v1.png,v2.png");
             var flat = await AddService(admin, "City flat", flats);
 
