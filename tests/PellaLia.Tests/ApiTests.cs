@@ -106,15 +106,18 @@ namespace PellaLia.Tests
             Assert.DoesNotContain(first, details.EnumerateArray().Select(x => x.GetProperty("id").GetInt32()));
 
             Assert.Equal("You must provide a value for Motto Title", Message(await Post(admin, "/api/motto/update", new { mottoTitle = " " })));
-            await Ok(admin, "/api/motto/update", new { mottoTitle = "We [can] bu*(i)*ld", mottoDescription = "Since 2010" });
+            await Ok(admin, "/api/motto/update", new { mottoTitle = "We [can] bu*(i)*ld", mottoDescription = "Thiết kế và xây dựng\nWe're here" });
 
             Assert.Equal("You must provide a value for Address", Message(await Post(admin, "/api/motto/config", new { lat = 1.5 })));
             await Ok(admin, "/api/motto/config", new { address = "1 Main Street", lat = 10.77, lng = 106.7, metaTitle = "PellaLia" });
             var info = await Json(await anonymous.GetAsync("/api/motto/info"));
             Assert.Equal("We <span class='can'>can</span> bu<span class='i-character'>i</span>ld", info.GetProperty("mottoTitle").GetString());
-            Assert.Equal("Since 2010", info.GetProperty("mottoDescription").GetString());
+            Assert.Equal("Thiết kế và xây dựng\nWe're here", info.GetProperty("mottoDescription").GetString());
             Assert.Equal("1 Main Street", info.GetProperty("address").GetString());
             Assert.Equal(10.77, info.GetProperty("lat").GetDouble());
+            var page = await admin.GetStringAsync("/Admin/Motto");
+            var script = System.Text.RegularExpressions.Regex.Match(page, "motto_description : (\"(?:[^\"\\\\]|\\\\.)*\")").Groups[1].Value;
+            Assert.Equal("Thiết kế và xây dựng\nWe're here", JsonSerializer.Deserialize<string>(script));
 
             Assert.Equal("delete ok", await (await anonymous.DeleteAsync("/api/motto/test_delete")).Content.ReadAsStringAsync());
         }

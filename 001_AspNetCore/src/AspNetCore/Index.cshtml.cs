@@ -156,15 +156,15 @@ namespace AspNetCore
 #line default
 #line hidden
 #nullable disable
-                WriteLiteral(",\n                    motto_description : \'");
+                WriteLiteral(",\n                    motto_description : ");
 #nullable restore
 #line 110 "C:\Users\developer\source\repos\PellaLia\PellaLia\Areas\Admin\Views\Motto\Index.cshtml"
-                                    Write(Model.MottoDescription);
+                                    Write(Json.Serialize(Model.MottoDescription));
 
 #line default
 #line hidden
 #nullable disable
-                WriteLiteral(@"'
+                WriteLiteral(@"
                 }
             },
             mounted() {
