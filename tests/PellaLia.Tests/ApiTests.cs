@@ -7,6 +7,8 @@ using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
+using PellaLia.Configurations;
 using PellaLia.Models;
 using Xunit;
 using static PellaLia.Tests.AppFixture;
@@ -126,6 +128,7 @@ namespace PellaLia.Tests
         public async Task CommitmentsWithPictures()
         {
             var admin = await _app.SignIn();
+            Assert.Equal("You must provide a value for image", Message(await Json(await admin.PostAsync("/api/commitment", Form(("commitment.Description", "<p>No picture</p>"))))));
             var missing = Form(("commitment.Line1", "No description"));
             missing.Add(Picture("image/png"), "image", "c.png");
             Assert.Equal("You must provide a value for description", Message(await Json(await admin.PostAsync("/api/commitment", missing))));
@@ -251,6 +254,12 @@ namespace PellaLia.Tests
             Assert.False(File.Exists(Upload("service", two)));
             Assert.False(File.Exists(Upload("service", avatar)));
 
+            // The same avatar name again: the new file replaces the old one and stays.
+            var again = Form(("Id", id.ToString()), ("Title", "Tư vấn thiết kế nội thất"), ("CategoryId", category.ToString()), ("Description", "<p>Plans and models</p>"), ("Images", one));
+            again.Add(Picture("image/png"), "AvatarImage", avatar2);
+            Assert.True((await Json(await admin.PostAsync("/api/service", again))).GetProperty("isSuccess").GetBoolean());
+            Assert.True(File.Exists(Upload("service", avatar2)));
+
             var service = await Json(await admin.GetAsync("/api/service/" + id));
             Assert.Equal("Tư vấn thiết kế nội thất", service.GetProperty("title").GetString());
             Assert.Equal("tu-van-thiet-ke-noi-that", service.GetProperty("alias").GetString());
@@ -259,6 +268,7 @@ namespace PellaLia.Tests
 
             var other = Id(await Json(await admin.PostAsync("/api/service", Form(("Title", "Survey")))));
             await Ok(admin, "/api/service/sort", new[] { new { id = other, index = 1 }, new { id, index = 2 } });
+            Assert.Equal(HttpStatusCode.Unauthorized, (await _app.Anonymous().PostAsJsonAsync("/api/service/sort", new[] { new { id, index = 0 } })).StatusCode);
             var ids = (await Json(await admin.GetAsync("/api/service"))).EnumerateArray().Select(x => x.GetProperty("id").GetInt32()).ToList();
             Assert.True(ids.IndexOf(other) < ids.IndexOf(id));
 
@@ -266,6 +276,15 @@ namespace PellaLia.Tests
             Assert.DoesNotContain(id, (await Json(await admin.GetAsync("/api/service"))).EnumerateArray().Select(x => x.GetProperty("id").GetInt32()));
             await Task.Delay(1000);
             Assert.Equal("ok", await admin.GetStringAsync("/api/authentication/test"));
+
+            // A Graph API that can't be reached leaves the site up.
+            var config = _app.Services.GetRequiredService<IOptions<WebConfig>>().Value;
+            var graph = config.GraphApiUrl;
+            config.GraphApiUrl = "http://127.0.0.1:1";
+            Assert.True((await Json(await admin.PostAsync("/api/service", Form(("Title", "Offline"))))).GetProperty("isSuccess").GetBoolean());
+            await Task.Delay(1000);
+            Assert.Equal("ok", await admin.GetStringAsync("/api/authentication/test"));
+            config.GraphApiUrl = graph;
         }
     }
 }

@@ -118,7 +118,7 @@ namespace PellaLia.Tests
             Assert.Contains($"href=\"/city-flat/{flat}\"", page);
 
             var unknown = await anonymous.GetAsync("/no-such-service/999999");
-            Assert.Equal(HttpStatusCode.OK, unknown.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
         }
     }
 }

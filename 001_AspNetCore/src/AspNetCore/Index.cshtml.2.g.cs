@@ -142,7 +142,7 @@ namespace AspNetCore
                             if (res.data.isSuccess) {
                                 toastr.success('Data has been saved successfully.');
                             } else {
-                                toastr.success(res.data.message);
+                                toastr.error(res.data.message);
                             }
                         }
                     }).catch(function (error) {

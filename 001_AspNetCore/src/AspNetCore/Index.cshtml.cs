@@ -223,7 +223,10 @@ namespace AspNetCore
                                     toastr.error(res.data.message);
                                 }
                             }
-                        }).catch(function (err) { });
+                        }).catch(function (err) {
+                            ShowLoading(false);
+                            toastr.error('Sorry, your request could not be processed.');
+                        });
                     } else {
                         var detail = {
                             Description: myContent
@@ -243,7 +246,7 @@ namespace AspNetCore
                                 }
                             }
                         }).catch(function (error) {
-                            if (error.response.status == 401) {
+                            if (error.response && error.response.status == 401) {
                                 ShowLoading(false);
                                 toastr.error('Sorry, your reuquest could not be processed. Unauthorized');
                             } else {
@@ -270,6 +273,9 @@ namespace AspNetCore
                                     vm.details.splice(vm.details.indexOf(item), 1);
                                     ShowLoading(false);
                                     toastr.success('Data has been saved successfully.');
+                                } else {
+                                    ShowLoading(false);
+                                    toastr.error(res.data.message);
                                 }
                             }
                         }).catch(function (err) {
@@ -293,7 +299,7 @@ namespace AspNetCore
                             if (res.data.isSuccess) {
                                 toastr.success('Data has been saved successfully.');
                             } else {
-                                toastr.success(res.data.message);
+                                toastr.error(res.data.message);
                             }
                         }
                     }).catch(function (error) {

@@ -268,6 +268,9 @@ using PellaLia.Models;
                 axios.get(""/api/commitment"").then(function (res) {
                     vm.data = res.data;
                     ShowLoading(false);
+                }).catch(function (err) {
+                    ShowLoading(false);
+                    toastr.error('Sorry, your request could not be processed.');
                 });
             },
             methods: {
@@ -299,11 +302,11 @@ using PellaLia.Models;
                             fd.append(""image"", this.avatar.data, this.avatar.name);
                         }
                         fd.append(""commitment.Id"", this.new_commitment.id);
-                        fd.append(""commitment.Description"", this.new_commitment.description);
-                        fd.append(""commitment.Line1"", this.new_commitment.line1);
-                        fd.append(""commitment.Line2"", this.new_commitment.line2);
-                        fd.append(""commitment.Line3"", this.new_commitment.line3);
-                        fd.append(""commitment.HightLightLine"", this.new_commitment.hightLightLine);
+                        fd.append(""commitment.Description"", this.new_commitment.description || '');
+                        fd.append(""commitment.Line1"", this.new_commitment.line1 || '');
+                        fd.append(""commitment.Line2"", this.new_commitment.line2 || '');
+                        fd.append(""commitment.Line3"", this.new_commitment.line3 || '');
+                        fd.append(""commitment.HightLightLine"", this.new_commitment.hightLightLine || '');
 
                         axios.post(""/api/commitment/update"", fd, {
                             heade");
@@ -351,11 +354,11 @@ using PellaLia.Models;
                         }
 
                         fd.append(""image"", this.avatar.data, this.avatar.name);
-                        fd.append(""commitment.Description"", this.new_commitment.description);
-                        fd.append(""commitment.Line1"", this.new_commitment.line1);
-                        fd.append(""commitment.Line2"", this.new_commitment.line2);
-                        fd.append(""commitment.Line3"", this.new_commitment.line3);
-                        fd.append(""commitment.HightLightLine"", this.new_commitment.hightLightLine);
+                        fd.append(""commitment.Description"", this.new_commitment.description || '');
+                        fd.append(""commitment.Line1"", this.new_commitment.line1 || '');
+                        fd.append(""commitment.Line2"", this.new_commitment.line2 || '');
+                        fd.append(""commitment.Line3"", this.new_commitment.line3 || '');
+                        fd.append(""commitment.HightLightLine"", this.new_commitment.hightLightLine || '');
 
                         axios.post(""/api/commitment"", fd, {
                             headers: {
@@ -385,7 +388,7 @@ using PellaLia.Models;
                                 }
                             }
                         }).catch(function (error) {
-                            if (error.response.status == 401) {
+                            if (error.response && error.response.status == 401) {
                                 ShowLoading(false);
                                 toastr.error('Sorry, your reuquest could not be processed. Unauthorized');
                             } else {

@@ -39,6 +39,10 @@ namespace PellaLia.Api
             {
                 return Unauthorized();
             }
+            if (image == null)
+            {
+                ModelState.AddModelError("image", "You must provide a value for image");
+            }
             if (ModelState.IsValid)
             {
                 // Only "image/png" maps to .png; every other content type gets .jpg. The stored
@@ -86,6 +90,10 @@ namespace PellaLia.Api
             if (ModelState.IsValid)
             {
                 var odCommitment = await _context.Commitments.FindAsync(commitment.Id);
+                if (odCommitment == null)
+                {
+                    return NotFound();
+                }
                 odCommitment.Line1 = commitment.Line1;
                 odCommitment.Line2 = commitment.Line2;
                 odCommitment.Line3 = commitment.Line3;
@@ -97,9 +105,8 @@ namespace PellaLia.Api
 
                     var oldImage = odCommitment.Image;
                     odCommitment.Image = Guid.NewGuid().ToString().ToLower() + ext;
-                    // The new file name is saved before the file exists, and a failed write below
-                    // is only logged, so the row can then point at a file that isn't there while
-                    // the call still reports success.
+                    // The new file name is saved before the file exists; if the write below fails,
+                    // the row goes back to the old name and the call reports failure.
                     await _context.SaveChangesAsync();
                     try
                     {
@@ -131,6 +138,9 @@ namespace PellaLia.Api
                     catch (Exception)
                     {
                         Console.WriteLine("khong the upload hinh");
+                        odCommitment.Image = oldImage;
+                        await _context.SaveChangesAsync();
+                        return Ok(new ApiResponse(false, "Save Image Failed", null));
                     }
 
                 }

@@ -44,9 +44,7 @@ namespace PellaLia.Api
             }
             catch (Exception e)
             {
-                // Unlike the other endpoints, the whole exception object goes into the 400 body,
-                // not just its message.
-                return BadRequest(e);
+                return BadRequest(e.Message);
             }
         }
 

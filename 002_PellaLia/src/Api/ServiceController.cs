@@ -113,7 +113,7 @@ namespace PellaLia.Api
 
                     updateService.Avatar = fileName;
 
-                    if (oldImg != null)
+                    if (oldImg != null && oldImg != fileName)
                     {
                         var filePath = Path.Combine(Directory.GetCurrentDirectory(), "wwwroot/images/service", Path.GetFileName(oldImg));
                         System.IO.File.Delete(filePath);
@@ -215,6 +215,9 @@ namespace PellaLia.Api
         [HttpPost("sort")]
         public async Task<ActionResult> Sort([FromBody] List<SortModel> model)
         {
+            if (!User.Identity.IsAuthenticated)
+                return Unauthorized();
+
             try
             {
                 foreach (var item in model)
@@ -236,13 +239,20 @@ namespace PellaLia.Api
 
         public async void DebugFacebook(string url)
         {
-            using (var client = new HttpClient())
+            try
             {
-                var response = await client.GetAsync(webConfig.GraphApiUrl + "/oauth/access_token?client_id=YOUR_APP_ID&client_secret=YOUR_APP_SECRET&grant_type=client_credentials");
+                using (var client = new HttpClient())
+                {
+                    var response = await client.GetAsync(webConfig.GraphApiUrl + "/oauth/access_token?client_id=YOUR_APP_ID&client_secret=YOUR_APP_SECRET&grant_type=client_credentials");
 
-                var getToken = JsonConvert.DeserializeObject<GetTokenModel>(await response.Content.ReadAsStringAsync());
+                    var getToken = JsonConvert.DeserializeObject<GetTokenModel>(await response.Content.ReadAsStringAsync());
 
-                response = await client.PostAsync(webConfig.GraphApiUrl + "?id=" + url + "&scrape=true&access_token=" + getToken.access_token, null);
+                    response = await client.PostAsync(webConfig.GraphApiUrl + "?id=" + url + "&scrape=true&access_token=" + getToken.access_token, null);
+
+                }
+            }
+            catch (Exception)
+            {
 
             }
         }

@@ -1,3 +1,4 @@
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Options;
@@ -32,14 +33,15 @@ namespace PellaLia.Pages
             WebConfig = options.Value;
         }
 
-        public async Task OnGet(int id)
+        public async Task<IActionResult> OnGet(int id)
         {
             try
             {
                 ServiceId = id;
-                // FindAsync returns null for an unknown id, so the next line throws and the catch
-                // below supplies an empty Service.
+                // FindAsync returns null for an unknown id, which is answered with 404.
                 Service = await _context.Services.FindAsync(id);
+                if (Service == null)
+                    return NotFound();
                 if (Service.CategoryId.HasValue)
                 {
                     // The null case is not checked here either: a dangling CategoryId throws into
@@ -71,12 +73,14 @@ namespace PellaLia.Pages
                 // null.
                 if (Service.ImageList != null)
                     Images = Service.ImageList;
+                return Page();
             }
             catch (Exception)
             {
-                // Any failure, including an unknown id, renders an empty Service, not an error
-                // page. RelatedServices keeps whatever was assigned before the failure, or null.
+                // Any other failure renders an empty Service, not an error page. RelatedServices
+                // keeps whatever was assigned before the failure, or null.
                 Service = new Service();
+                return Page();
             }
         }
     }
