@@ -3,7 +3,7 @@
 #           ./run.sh start  does the same set-up and serves the site on http://127.0.0.1:5000.
 set -euo pipefail
 root=$(cd "$(dirname "$0")" && pwd)
-src="$root/002_PellaLia/src"
+src="$root/src/PellaLia"
 graph_url=http://127.0.0.1:5001
 
 # MariaDB from Debian's packages, started, with the pellalia user (the tests make their own database).

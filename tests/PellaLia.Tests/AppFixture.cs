@@ -14,12 +14,12 @@ namespace PellaLia.Tests
 {
     /// <summary>
     /// The site as Program joins it, on a MariaDB database of its own (pellalia_test) loaded from
-    /// schema.sql, with the uploads written under 002_PellaLia/src/wwwroot as when it is started.
+    /// schema.sql, with the uploads written under src/PellaLia/wwwroot as when it is started.
     /// </summary>
     public class AppFixture : WebApplicationFactory<Program>
     {
         private const string Server = "Server=127.0.0.1;Port=3306;User=pellalia;Password=pellalia";
-        public static readonly string ContentRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../002_PellaLia/src"));
+        public static readonly string ContentRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../src/PellaLia"));
 
         public AppFixture()
         {
