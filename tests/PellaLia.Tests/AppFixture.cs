@@ -18,12 +18,12 @@ namespace PellaLia.Tests
     /// </summary>
     public class AppFixture : WebApplicationFactory<Program>
     {
-        private const string Server = "Server=127.0.0.1;Port=3306;User=pellalia;Password=pellalia";
+        private const string ServerConnection = "Server=127.0.0.1;Port=3306;User=pellalia;Password=pellalia";
         public static readonly string ContentRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../src/PellaLia"));
 
         public AppFixture()
         {
-            using (var connection = new MySqlConnection(Server))
+            using (var connection = new MySqlConnection(ServerConnection))
             {
                 connection.Open();
                 using var command = connection.CreateCommand();
@@ -31,7 +31,7 @@ namespace PellaLia.Tests
                     + File.ReadAllText(Path.Combine(ContentRoot, "schema.sql"));
                 command.ExecuteNonQuery();
             }
-            Environment.SetEnvironmentVariable("ConnectionStrings__DefaultConnection", Server + ";Database=pellalia_test");
+            Environment.SetEnvironmentVariable("ConnectionStrings__DefaultConnection", ServerConnection + ";Database=pellalia_test");
         }
 
         /// <summary>

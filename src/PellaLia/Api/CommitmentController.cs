@@ -89,28 +89,28 @@ namespace PellaLia.Api
             // Actived keep their stored values.
             if (ModelState.IsValid)
             {
-                var odCommitment = await _context.Commitments.FindAsync(commitment.Id);
-                if (odCommitment == null)
+                var oldCommitment = await _context.Commitments.FindAsync(commitment.Id);
+                if (oldCommitment == null)
                 {
                     return NotFound();
                 }
-                odCommitment.Line1 = commitment.Line1;
-                odCommitment.Line2 = commitment.Line2;
-                odCommitment.Line3 = commitment.Line3;
-                odCommitment.HightLightLine = commitment.HightLightLine;
-                odCommitment.Description = commitment.Description;
+                oldCommitment.Line1 = commitment.Line1;
+                oldCommitment.Line2 = commitment.Line2;
+                oldCommitment.Line3 = commitment.Line3;
+                oldCommitment.HightLightLine = commitment.HightLightLine;
+                oldCommitment.Description = commitment.Description;
                 if (image != null)
                 {
                     var ext = image.ContentType == "image/png" ? ".png" : ".jpg";
 
-                    var oldImage = odCommitment.Image;
-                    odCommitment.Image = Guid.NewGuid().ToString().ToLower() + ext;
+                    var oldImage = oldCommitment.Image;
+                    oldCommitment.Image = Guid.NewGuid().ToString().ToLower() + ext;
                     // The new file name is saved before the file exists; if the write below fails,
                     // the row goes back to the old name and the call reports failure.
                     await _context.SaveChangesAsync();
                     try
                     {
-                        var fileName = Path.Combine(Directory.GetCurrentDirectory(), "wwwroot/images/commitment", odCommitment.Image);
+                        var fileName = Path.Combine(Directory.GetCurrentDirectory(), "wwwroot/images/commitment", oldCommitment.Image);
                         using (var stream = System.IO.File.Create(fileName))
                         {
                             await image.CopyToAsync(stream);
@@ -129,7 +129,7 @@ namespace PellaLia.Api
                             catch (Exception)
                             {
                                 Console.WriteLine("khong the delete hinh");
-                                odCommitment.Image = oldImage;
+                                oldCommitment.Image = oldImage;
                                 await _context.SaveChangesAsync();
                             }
                         }
@@ -138,7 +138,7 @@ namespace PellaLia.Api
                     catch (Exception)
                     {
                         Console.WriteLine("khong the upload hinh");
-                        odCommitment.Image = oldImage;
+                        oldCommitment.Image = oldImage;
                         await _context.SaveChangesAsync();
                         return Ok(new ApiResponse(false, "Save Image Failed", null));
                     }
@@ -149,7 +149,7 @@ namespace PellaLia.Api
                     // With no new picture, one save keeps the text changes and the existing Image.
                     await _context.SaveChangesAsync();
                 }
-                return Ok(new ApiResponse(true, null, odCommitment));
+                return Ok(new ApiResponse(true, null, oldCommitment));
             }
             var errors = ModelState.Values.SelectMany(x => x.Errors).Select(x => x.ErrorMessage).ToList();
             return Ok(new ApiResponse(false, string.Join(", ", errors), null));

@@ -16,21 +16,21 @@ namespace PellaLia.Api
     {
         public NNDbContext _context;
 
-        public MottoController(NNDbContext testMySqlContext)
+        public MottoController(NNDbContext context)
         {
-            this._context = testMySqlContext;
+            this._context = context;
         }
         [HttpGet]
         public async Task<ActionResult> Get()
         {
             // Only active details are returned, ordered by Sort ascending, read without change
             // tracking.
-            var dtos = await _context.MottoDtails.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
+            var dtos = await _context.MottoDetails.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
             return Ok(dtos);
         }
 
         [HttpGet("info")]
-        public async Task<ActionResult> WebInfi()
+        public async Task<ActionResult> WebInfo()
         {
             // SingleAsync throws if the table holds zero rows or more than one, so this endpoint
             // requires exactly one site record.
@@ -55,7 +55,7 @@ namespace PellaLia.Api
                 {
                     // New details are always stored as active, whatever the request body says.
                     detail.Actived = true;
-                    await _context.MottoDtails.AddAsync(detail);
+                    await _context.MottoDetails.AddAsync(detail);
                     await _context.SaveChangesAsync();
                     return Ok(new ApiResponse(true,null,detail.Id));
                 }
@@ -87,7 +87,7 @@ namespace PellaLia.Api
                 {
                     // FindAsync returns null for an unknown Id, and the next line then throws,
                     // which the catch turns into 400.
-                    var detail = await _context.MottoDtails.FindAsync(model.Id);
+                    var detail = await _context.MottoDetails.FindAsync(model.Id);
                     // Only Description is copied; Sort and Actived keep their stored values.
                     detail.Description = model.Description;
                     await _context.SaveChangesAsync();
@@ -120,7 +120,7 @@ namespace PellaLia.Api
             }
             try
             {
-                var detail = await _context.MottoDtails.FindAsync(Id);
+                var detail = await _context.MottoDetails.FindAsync(Id);
                 detail.Actived = false;
                 await _context.SaveChangesAsync();
                 return Ok(new ApiResponse(true, null, null));
@@ -207,7 +207,7 @@ namespace PellaLia.Api
                 // unknown Id aborts the whole batch with nothing written.
                 foreach(var item in model)
                 {
-                    var detail = await _context.MottoDtails.FindAsync(item.Id);
+                    var detail = await _context.MottoDetails.FindAsync(item.Id);
                     detail.Sort = item.Index;
                 }
                 await _context.SaveChangesAsync();

@@ -31,8 +31,8 @@ namespace PellaLia.Api
                 {
 
                     /****** Validate *******/
-                    var exits = await _context.Users.AnyAsync(x => x.Email == user.Email);
-                    if (exits)
+                    var exists = await _context.Users.AnyAsync(x => x.Email == user.Email);
+                    if (exists)
                         return Ok(new ApiResponse(false, "Email Already in Use "));
 
                     /****** Save *****/
@@ -72,8 +72,8 @@ namespace PellaLia.Api
 
                     if (user.Email != model.Email)
                     {
-                        var exits = await _context.Users.AnyAsync(x => x.Id != user.Id && x.Email == model.Email);
-                        if (exits)
+                        var exists = await _context.Users.AnyAsync(x => x.Id != user.Id && x.Email == model.Email);
+                        if (exists)
                         {
                             return Ok(new ApiResponse(false, "Email Already in Use "));
                         }

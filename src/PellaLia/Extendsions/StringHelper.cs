@@ -11,10 +11,10 @@ namespace PellaLia.Extendsions
         /// </summary>
         public static string Alias(string str)
         {
-            return Regex.Replace(Method2(RemoveSpecial(str)), @"\s+", "-").ToLower();
+            return Regex.Replace(RemoveDiacritics(RemoveSpecial(str)), @"\s+", "-").ToLower();
         }
 
-        public static string Method2(string s)
+        public static string RemoveDiacritics(string s)
         {
             // Removes the combining accents that FormD splits off. The đ/Đ letters are not
             // decomposed that way, so they are mapped separately.

@@ -9,7 +9,7 @@ namespace PellaLia.Models
 	public class NNDbContext : DbContext
 	{
         public DbSet<WebInfomation> WebInfomations { get; set; }
-        public DbSet<MottoDetail> MottoDtails { get; set; }
+        public DbSet<MottoDetail> MottoDetails { get; set; }
         public DbSet<AppUser> Users { get; set; }
         public DbSet<AboutUsDetail> AboutUsDetails { get; set; }
         public DbSet<Contact> Contacts { get; set; }

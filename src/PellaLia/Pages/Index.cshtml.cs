@@ -46,7 +46,7 @@ namespace PellaLia.Pages
             // this throw.
             WebInfomation.SetMottoTitle();
             AboutUsDetails = await _context.AboutUsDetails.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
-            MottoDetails = await _context.MottoDtails.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
+            MottoDetails = await _context.MottoDetails.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
             Commitments = await _context.Commitments.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
             Services = await _context.Services.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
             // Only top-level categories (ParentId null) are projected. Their Childrens are

@@ -22,12 +22,12 @@ namespace PellaLia.Areas.Admin.Controllers
 
         public async Task<IActionResult> Index()
         {
-            var work_details = await _context.AboutUsDetails.Where(x => x.Actived)
+            var details = await _context.AboutUsDetails.Where(x => x.Actived)
                 .OrderBy(x => x.Sort)
                 .AsNoTracking()
                 .ToListAsync();
             // Active detail rows are sent as JSON for the client-side editor, sorted by Sort.
-            ViewBag.details = JsonConvert.SerializeObject(work_details);
+            ViewBag.details = JsonConvert.SerializeObject(details);
 
             // SingleAsync throws unless exactly one site-info row exists.
             var web_info = await _context.WebInfomations.SingleAsync();

@@ -20,11 +20,11 @@ namespace PellaLia.Areas.Admin.Controllers
         public async Task<IActionResult> Index()
         {
             // Only active rows, in Sort order, are sent to the editor.
-            var work_details = await _context.MottoDtails.Where(x => x.Actived)
+            var details = await _context.MottoDetails.Where(x => x.Actived)
                 .OrderBy(x => x.Sort)
                 .AsNoTracking()
                 .ToListAsync();
-            ViewBag.details = JsonConvert.SerializeObject(work_details);
+            ViewBag.details = JsonConvert.SerializeObject(details);
 
             // Throws if the site-info table does not have exactly one row.
             var web_info = await _context.WebInfomations.SingleAsync();
