@@ -52,7 +52,7 @@ namespace PellaLia.Api
                     // gives FullName.
                     var claims = new List<Claim>
                 {
-                    new Claim("http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name", user.FullName),
+                    new Claim(ClaimTypes.Name, user.FullName),
                     new Claim("UserId", user.Id.ToString())
                 };
                     var claimsIdentity = new ClaimsIdentity(

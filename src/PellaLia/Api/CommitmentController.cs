@@ -24,7 +24,7 @@ namespace PellaLia.Api
         [HttpGet("")]
         public async Task<ActionResult> Get()
         {
-            var model = await _context.Commitments.Where(x => x.Actived).OrderBy(x => x.Sort).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
+            var model = await _context.Commitments.Where(x => x.Actived).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
             return Ok(model);
         }
 

@@ -88,7 +88,7 @@ namespace PellaLia.Api
                 }
                 catch (Exception e)
                 {
-                    return Ok(new ApiResponse(false, string.Join(", ", e.Message),null));
+                    return Ok(new ApiResponse(false, e.Message,null));
                 }
             }
             else

@@ -18,7 +18,6 @@ namespace PellaLia.Api
     public class ServiceController : Controller
     {
         private readonly NNDbContext _context;
-        private readonly IOptions<WebConfig> _options;
         private readonly WebConfig webConfig;
 
         public ServiceController(NNDbContext context, IOptions<WebConfig> options)

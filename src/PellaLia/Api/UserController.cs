@@ -54,7 +54,7 @@ namespace PellaLia.Api
             {
                 var errors = ModelState.Values.SelectMany(x => x.Errors).Select(x => x.ErrorMessage).ToList();
 
-                return Ok(new ApiResponse(false, String.Join("\n", errors.FirstOrDefault())));
+                return Ok(new ApiResponse(false, errors.FirstOrDefault()));
             }
         }
 
@@ -101,7 +101,7 @@ namespace PellaLia.Api
             {
                 var errors = ModelState.Values.SelectMany(x => x.Errors).Select(x => x.ErrorMessage).ToList();
 
-                return Ok(new ApiResponse(false, String.Join("\n", errors.FirstOrDefault())));
+                return Ok(new ApiResponse(false, errors.FirstOrDefault()));
             }
 
         }

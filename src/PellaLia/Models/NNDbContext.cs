@@ -63,7 +63,6 @@ namespace PellaLia.Models
                     .ToTable("service")
                     .Ignore(x => x.Files)
                     .Ignore(x => x.AvatarImage)
-                    .Ignore(x => x.Files)
                     .Ignore(x => x.ImageList)
                     .Ignore(x => x.Alias);
         }

@@ -62,7 +62,6 @@ namespace PellaLia.Pages
                 Childrens = x.Childrens.Where(x => x.Actived).OrderBy(x => x.Sort).ToList(),
 
             }).OrderBy(x => x.Sort).AsNoTracking().ToListAsync();
-            return;
         }
     }
 }
